@@ -102,9 +102,8 @@ namespace Norroto.ImpMasterBat.Smartcat.Utility
                 sb.AppendLine("--------------------------------------------------------------------------------------");
                 sb.AppendLine();
                 sb.AppendLine();
-                // Inner exceptions are handled by recursion, and the text built so far is passed
-                // in as the prefix of the inner exception's block.
-                sb.Append(GetBaseExceptionInfo(ex.InnerException, sb.ToString()));
+                // Inner exceptions are handled by recursion, each block appended once after this one.
+                sb.Append(GetBaseExceptionInfo(ex.InnerException));
             }
             return sb.ToString();
         }
