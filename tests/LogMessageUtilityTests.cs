@@ -70,4 +70,12 @@ public class LogMessageUtilityTests
         Assert.True(info.IndexOf("middle") < info.IndexOf("innermost"));
         Assert.Contains("ExceptionInfoHasEachExceptionOnceOuterFirst", info);
     }
+
+    [Fact]
+    public void ExceptionInfoOfNeverThrownExceptionHasItsMessages()
+    {
+        string info = LogMessageUtility.GetBaseExceptionInfo(new ApplicationException("outer", new InvalidOperationException("inner")));
+        Assert.Contains("outer", info);
+        Assert.Contains("inner", info);
+    }
 }

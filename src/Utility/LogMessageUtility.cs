@@ -82,8 +82,8 @@ namespace Norroto.ImpMasterBat.Smartcat.Utility
             sb.AppendLine();
 
             sb.AppendLine("[ トレース情報 ]");
-            // The trace is split on CRLF only, and each frame is trimmed before it is added.
-            string[] aryToraceLines = System.Text.RegularExpressions.Regex.Split(ex.StackTrace.ToString(), "\r\n");
+            // The trace is split on CRLF only, and each frame is trimmed before it is added; an exception that was never thrown has none.
+            string[] aryToraceLines = System.Text.RegularExpressions.Regex.Split(ex.StackTrace ?? string.Empty, "\r\n");
             for (int i = 0; i <= aryToraceLines.Length - 1; i++)
             {
                 sb.AppendLine(aryToraceLines[i].Trim());
