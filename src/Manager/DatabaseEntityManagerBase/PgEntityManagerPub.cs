@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 
 using Microsoft.VisualBasic;
 
@@ -9,7 +8,6 @@ using Norroto.West.Core.EnumType;
 using Norroto.West.Postgres;
 
 using Norroto.ImpMasterBat.Smartcat.DataAccess;
-using Norroto.ImpMasterBat.Smartcat.Manager.DatabaseEntityManagerBase;
 
 using Norroto.ImpMasterBat.Smartcat.Entity;
 
@@ -89,7 +87,7 @@ namespace Norroto.ImpMasterBat.Smartcat.Manager.DatabaseEntityManagerBase
             this._sharedInfo = null;
 
             // The null guard and the reset below make a second Dispose call do nothing.
-            if ((_myDatabase != null))
+            if (_myDatabase != null)
             {
                 _myDatabase.Dispose();
                 _myDatabase = null;
@@ -436,9 +434,9 @@ namespace Norroto.ImpMasterBat.Smartcat.Manager.DatabaseEntityManagerBase
         public MstTorikomi GetMEigyoshoEntitys()
         {
             SqlBuilder sqlBld = new SqlBuilder();
-            MstTorikomi mSiwaEnt = new MstTorikomi();
+            MstTorikomi mEigyoEnt = new MstTorikomi();
             // Kensu stays 0 unless the count query below sets it.
-            mSiwaEnt.Kensu = 0;
+            mEigyoEnt.Kensu = 0;
 
             //一括取込みNo1　取込日時 && 検証日時 取得
             sqlBld.Clear();
@@ -453,7 +451,7 @@ namespace Norroto.ImpMasterBat.Smartcat.Manager.DatabaseEntityManagerBase
                 if (drRecords.HasRows)
                 {
                     drRecords.Read();
-                    mSiwaEnt.TorikomiDate = drRecords.get_ItemStr("TORIKOMI_DATE") + " " + drRecords.get_ItemStr("TORIKOMI_TIME");
+                    mEigyoEnt.TorikomiDate = drRecords.get_ItemStr("TORIKOMI_DATE") + " " + drRecords.get_ItemStr("TORIKOMI_TIME");
                 }
             }
 
@@ -470,12 +468,12 @@ namespace Norroto.ImpMasterBat.Smartcat.Manager.DatabaseEntityManagerBase
                 if (drRecord2.HasRows)
                 {
                     drRecord2.Read();
-                    mSiwaEnt.AcceptDate = drRecord2.get_ItemStr("MSY_ACP_DATE");
-                    mSiwaEnt.KensuToString = drRecord2.get_ItemStr("MES_COUNT");
+                    mEigyoEnt.AcceptDate = drRecord2.get_ItemStr("MSY_ACP_DATE");
+                    mEigyoEnt.KensuToString = drRecord2.get_ItemStr("MES_COUNT");
                 }
             }
 
-            return mSiwaEnt;
+            return mEigyoEnt;
         }
 
         /// <summary>
