@@ -1,7 +1,5 @@
 using System;
 
-using Microsoft.VisualBasic.CompilerServices;
-
 namespace Norroto.ImpMasterBat.Smartcat.MyApplication
 {
 public class SharedInformation : Norroto.West.Core.MyApplication.SharedInformationBase
@@ -166,7 +164,7 @@ public class SharedInformation : Norroto.West.Core.MyApplication.SharedInformati
     ///     例外処理クラスを返す
     /// </summary>
     /// <value></value>
-    public Norroto.ImpMasterBat.Smartcat.Errors.ExceptionHandlerEx MyExHandler
+    public new Norroto.ImpMasterBat.Smartcat.Errors.ExceptionHandlerEx MyExHandler
     {
         get { return this._myExHandler; }
         set
@@ -206,7 +204,7 @@ public class SharedInformation : Norroto.West.Core.MyApplication.SharedInformati
     {
         // A null or empty setting falls back to local application data plus
         // \GaldenexSystem\SmartCat2. Any other value is used as the root exactly as stored.
-        if ((this.PathUserSetting == null || string.IsNullOrEmpty(this.PathUserSetting)))
+        if (string.IsNullOrEmpty(this.PathUserSetting))
         {
             //いままでの通りマイドキュメント配下
             return Norroto.West.Core.Utility.SharedApplication.GetSpFolderLocalApplicationData() + APP_DATA_COMPANY + APP_DATA_SYSTEM2;
@@ -237,7 +235,7 @@ public class SharedInformation : Norroto.West.Core.MyApplication.SharedInformati
     {
         // Unlike GetAppDataRoot, the default here switches to the ExSPS folder when the program
         // was started as ExSPS.
-        if ((this.PathUserSetting == null || string.IsNullOrEmpty(this.PathUserSetting)))
+        if (string.IsNullOrEmpty(this.PathUserSetting))
         {
             //いままでの通りマイドキュメント配下
             if (IsExSps)
@@ -382,14 +380,14 @@ public class SharedInformation : Norroto.West.Core.MyApplication.SharedInformati
     {
         // A DB type of "1" means Postgres and "2" means Oracle, compared exactly. Any other value,
         // including empty, makes both IsPostgres and IsOracle false.
-        get { return Operators.CompareString(_dbType, "1", false) == 0; }
+        get { return _dbType == "1"; }
     }
     /// <summary>
     /// True:DB種別Oracle, False: DB種別以外
     /// </summary>
     public bool IsOracle
     {
-        get { return Operators.CompareString(_dbType, "2", false) == 0; }
+        get { return _dbType == "2"; }
     }
 
     /// <summary>
