@@ -83,17 +83,16 @@ namespace Norroto.ImpMasterBat.Smartcat.Utility
 
             sb.AppendLine("[ トレース情報 ]");
             // The trace is split on CRLF only, and each frame is trimmed before it is added; an exception that was never thrown has none.
-            string[] aryToraceLines = System.Text.RegularExpressions.Regex.Split(ex.StackTrace ?? string.Empty, "\r\n");
-            for (int i = 0; i <= aryToraceLines.Length - 1; i++)
+            string[] aryTraceLines = System.Text.RegularExpressions.Regex.Split(ex.StackTrace ?? string.Empty, "\r\n");
+            for (int i = 0; i <= aryTraceLines.Length - 1; i++)
             {
-                sb.AppendLine(aryToraceLines[i].Trim());
+                sb.AppendLine(aryTraceLines[i].Trim());
             }
             sb.AppendLine();
 
             // Data-access exceptions also add their SQL text to the result.
-            if (ex is DataAccessBaseException)
+            if (ex is DataAccessBaseException daEx)
             {
-                DataAccessBaseException daEx = (DataAccessBaseException)ex;
                 sb.AppendLine(daEx.ExportSqlString());
             }
 
